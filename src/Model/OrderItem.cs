@@ -1,5 +1,6 @@
 namespace GarreMex.WooCommerceApi.Model
 {
+	using System;
 	using Newtonsoft.Json;
 
 	/// <summary>
@@ -29,4 +30,6 @@ namespace GarreMex.WooCommerceApi.Model
 		[JsonConverter(typeof(OrderItemMetaDataConverter))]
 		public OrderItemMetaData? MetaData { get; init; }
 	}
+
+	public record OrderItemMetaData(string? JumperName, DateOnly JumperBirthDate, string? HasCam);
 }

@@ -1,0 +1,12 @@
+namespace GarreMex.WooCommerceApi.Model;
+
+public enum BookingStatus
+{
+    Unknown,
+    Unpaid,
+    Pending,
+    PartialPayment,
+    Paid,
+    Complete,
+    Cancelled
+}
