@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -6,6 +7,7 @@ using System.Threading.Tasks;
 using ACL.Sys;
 using GarreMex.WooCommerceApi;
 using GarreMex.WooCommerceApi.Model;
+using Newtonsoft.Json;
 using Xunit;
 
 namespace WooCommerceApi.Tests;
@@ -103,5 +105,18 @@ public class WooCommerceApiClientTests
         Assert.Throws<ArgumentException>(() => new FilterProperties { PerPage = 0 });
         Assert.Throws<ArgumentException>(() => new FilterProperties { PerPage = 101 });
         Assert.Equal(100, new FilterProperties { PerPage = 100 }.PerPage);
+    }
+
+    [Theory]
+    [InlineData("1990-05-17", "1990-05-17")]
+    [InlineData("5/3/1990", "1990-03-05")]
+    [InlineData("May 17, 1990", "1990-05-17")]
+    [InlineData("not a date", "0001-01-01")]
+    public void OrderItem_ReadsJumperBirthDate(string value, string expected)
+    {
+        var item = JsonConvert.DeserializeObject<OrderItem>(
+            $$$"""{"meta_data":[{"key":"Jumper Birthdate","value":"{{{value}}}"}]}""");
+
+        Assert.Equal(DateOnly.Parse(expected, CultureInfo.InvariantCulture), item!.MetaData!.JumperBirthDate);
     }
 }

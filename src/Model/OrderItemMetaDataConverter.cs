@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Newtonsoft.Json;
 
 namespace GarreMex.WooCommerceApi.Model;
@@ -83,8 +84,16 @@ internal class OrderItemMetaDataConverter : JsonConverter<OrderItemMetaData>
         throw new NotImplementedException();
     }
 
+    /// <summary>
+    /// ISO and day-first forms come first, then whatever else the invariant culture reads.
+    /// </summary>
+    private static readonly string[] DateFormats = { "yyyy-MM-dd", "d/M/yyyy", "d-M-yyyy", "d.M.yyyy" };
+
     private DateOnly ParseAnyDateFormat(string input)
     {
-        return default;
+        if (DateOnly.TryParseExact(input, DateFormats, CultureInfo.InvariantCulture, DateTimeStyles.None, out var date))
+            return date;
+
+        return DateOnly.TryParse(input, CultureInfo.InvariantCulture, DateTimeStyles.None, out date) ? date : default;
     }
 }
