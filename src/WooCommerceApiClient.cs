@@ -45,14 +45,15 @@ public class WooCommerceApiClient
 
     private async Task<T?> GetApiInfoAsync<T>(string path)
     {
-        var request = new HttpRequestMessage(HttpMethod.Get, Url + path);
+        using var request = new HttpRequestMessage(HttpMethod.Get, Url + path);
         // For example "u:p" is sent as "Basic dTpw".
         request.Headers.Add("Authorization",
             "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(User + ":" + Password)));
 
-        var response = await Client.SendAsync(request);
+        using var response = await Client.SendAsync(request);
+        // An error answer (such as 401 with an error object) throws HttpRequestException here.
+        response.EnsureSuccessStatusCode();
         var json = await response.Content.ReadAsStringAsync();
-        // The HTTP status is not checked; the response body is deserialized whatever it holds.
         var data = JsonConvert.DeserializeObject<T>(json);
 
         return data;
