@@ -54,8 +54,6 @@ public class WooCommerceApiClient
         // An error answer (such as 401 with an error object) throws HttpRequestException here.
         response.EnsureSuccessStatusCode();
         var json = await response.Content.ReadAsStringAsync();
-        var data = JsonConvert.DeserializeObject<T>(json);
-
-        return data;
+        return JsonConvert.DeserializeObject<T>(json);
     }
 }
